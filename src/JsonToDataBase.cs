@@ -63,6 +63,7 @@ namespace Talmelix.MedDra.Tools
             }
             catch (Exception)
             {
+                throw;
             }
         }
         #endregion Methods
@@ -103,6 +104,7 @@ namespace Talmelix.MedDra.Tools
             }
             catch (Exception)
             {
+                throw;
             }
         }
         #endregion Methods

@@ -22,8 +22,11 @@ namespace Talmelix.MedDra.Tests
         public async Task RootListIsSaved()
         {
             MedDraContext context = NewContext();
-            await new JsonToDataBase<Root>(context).AddToDataBaseList(Roots);
+            JsonToDataBase<Root> loader = new(context);
+            await loader.AddToDataBaseList(Roots);
             Assert.Equal(2, context.Roots.Count());
+
+            await Assert.ThrowsAsync<InvalidOperationException>(() => loader.AddToDataBaseList(Roots));
         }
 
         [Fact]
@@ -33,7 +36,7 @@ namespace Talmelix.MedDra.Tests
             await new JsonToDataBase<Root>(context).AddToDataBaseList("""[{"Code":1,"Name":"A"}]""");
             JsonToDataBase<Child, Root> loader = new(context);
 
-            await loader.AddToDataBaseList("""[{"Code":5,"ForeignId":1},{"Code":6,"ForeignId":2}]""");
+            await Assert.ThrowsAsync<Exception>(() => loader.AddToDataBaseList("""[{"Code":5,"ForeignId":1},{"Code":6,"ForeignId":2}]"""));
             Assert.Empty(context.Children);
 
             await loader.AddToDataBaseList("""[{"Code":5,"ForeignId":1},{"Code":6,"ForeignId":1}]""");
@@ -44,7 +47,7 @@ namespace Talmelix.MedDra.Tests
         public async Task ChildTypeWithoutParentSavesNothing()
         {
             MedDraContext context = NewContext();
-            await new JsonToDataBase<Root, Root>(context).AddToDataBaseList(Roots);
+            await Assert.ThrowsAsync<Exception>(() => new JsonToDataBase<Root, Root>(context).AddToDataBaseList(Roots));
             Assert.Empty(context.Roots);
         }
     }
